@@ -246,7 +246,7 @@ namespace BraraRo
             try
             {
                 string confFile = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase;
-              confFile = confFile.Replace(".exe", ".conf").Replace(".EXE",".conf").Replace("file:///","").Replace("/","\\");
+              confFile = confFile.Replace(".exe", ".conf").Replace(".EXE",".conf").Replace("file://","").Replace("/","\\");
                 
                 XmlSerializer xs = new XmlSerializer(typeof(Configuration));
                 FileStream fs = new FileStream(confFile, FileMode.Create);

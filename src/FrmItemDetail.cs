@@ -126,6 +126,7 @@ namespace BraraRo
             this.btnStornoInsert.Size = new System.Drawing.Size(63, 25);
             this.btnStornoInsert.TabIndex = 27;
             this.btnStornoInsert.Text = "Storno";
+            this.btnStornoInsert.Click += new System.EventHandler(this.btnStorno_Click);
             // 
             // lbVlozit
             // 

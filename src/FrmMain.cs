@@ -8,7 +8,7 @@ using System.Reflection;
 using System.Drawing;
 using BraraRo;
 using ICSharpCode.SharpZipLib.Zip;
-using ICSharpCode.SharpZipLib.Checksums;
+using ICSharpCode.SharpZipLib.Checksum;
 using System.Diagnostics;
 using Microsoft.WindowsCE.Forms;
 using System.Data.Common;
@@ -47,7 +47,7 @@ namespace BraraRo
             {
                 // The settings file sits next to the executable with a .conf extension. The
                 // CodeBase URI is turned into a local path by text replacement.
-                path = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase.Replace(".exe", ".conf").Replace(".EXE", ".conf").Replace("file:///", "").Replace("/", "\\");
+                path = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase.Replace(".exe", ".conf").Replace(".EXE", ".conf").Replace("file://", "").Replace("/", "\\");
 
                 if (System.IO.File.Exists(path))
                 {
@@ -68,7 +68,7 @@ namespace BraraRo
 
             // startPath keeps its trailing backslash, so file names can be appended directly, as
             // loadSettings does with "doklady.sdf".
-            conf.startPath= System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase.Replace("file:///", "").Replace("/", "\\").Replace("BraraRo.exe", "");
+            conf.startPath= System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase.Replace("file://", "").Replace("/", "\\").Replace("BraraRo.exe", "");
 
             // compute ratio and offset
             // handle Tungsten T, PalmOne Zire 72 ... 320x320
@@ -189,7 +189,7 @@ namespace BraraRo
                 if (Directory.Exists("\\Storage Card"))
                     conf.dokladyFile = "\\Storage Card\\doklady.sdf";
                 else
-                    conf.dokladyFile = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase.Replace("file:///", "").Replace("/", "\\").Replace("BraraRo.exe", "doklady.sdf");
+                    conf.dokladyFile = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase.Replace("file://", "").Replace("/", "\\").Replace("BraraRo.exe", "doklady.sdf");
             }
 
             //23.5.2012 - vzhledem k umisteni na ed. nam hlasi Connection failed s MSID 
@@ -201,7 +201,7 @@ namespace BraraRo
                 if (Directory.Exists("\\Storage Card"))
                     conf.staticFile = "\\Storage Card\\static.sdf";
                 else
-                    conf.staticFile = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase.Replace("file:///", "").Replace("/", "\\").Replace("BraraRo.exe", "static.sdf");
+                    conf.staticFile = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase.Replace("file://", "").Replace("/", "\\").Replace("BraraRo.exe", "static.sdf");
             }
 
             // Seeds a missing documents database from the copy in the start folder.

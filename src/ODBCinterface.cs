@@ -36,7 +36,7 @@ namespace BraraRo
                     Application.DoEvents();
                     // Turns the executable's file URI into a local path, then swaps the executable
                     // name for the archive name so the archive must sit beside the executable.
-                    string cab = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase.Replace("file:///", "").Replace("/", "\\")
+                    string cab = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase.Replace("file://", "").Replace("/", "\\")
                         .Replace("BraraRo.exe", "sqlce.wce5.armv4i.zip");
                     string path = cab.Replace("sqlce.wce5.armv4i.zip","");
                     // The archive is extracted into the executable's folder, where the cab is
@@ -169,7 +169,7 @@ namespace BraraRo
             }
             catch { }
         }
-        public string[,] execSQL (string command)
+        public string[,] execSQL (string command, params object[] values)
         {
             // A failed reopen is ignored; the loop below then waits about 20 × 10 ms before the
             // query is run anyway.
@@ -185,6 +185,9 @@ namespace BraraRo
             }
 
             oleComm.CommandText = command;
+            oleComm.Parameters.Clear();
+            for (int i = 0; i < values.Length; i++)
+                oleComm.Parameters.AddWithValue("@p" + i, values[i]);
             for (int i = 0; oleCon.State != System.Data.ConnectionState.Open && i < 20; i++)
             {
                 System.Threading.Thread.Sleep(10);

@@ -1,0 +1,193 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace BraraRo.Tests
+{
+    /// <summary>
+    /// Runs the program's forms on one UI thread, the way the program runs them, and answers the
+    /// modal screens it opens: When(...) acts on the next screen of a type once it shows.
+    /// </summary>
+    static class Ui
+    {
+        static readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
+        static readonly List<KeyValuePair<Type, Action<Form>>> pending = new List<KeyValuePair<Type, Action<Form>>>();
+
+        static Ui()
+        {
+            Thread t = new Thread(() =>
+            {
+                System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+                timer.Interval = 50;
+                timer.Tick += (s, e) => answer();
+                timer.Start();
+                foreach (Action a in work.GetConsumingEnumerable()) a();
+            });
+            t.IsBackground = true;
+            t.Start();
+        }
+
+        public static void Run(Action action)
+        {
+            Exception error = null;
+            ManualResetEvent done = new ManualResetEvent(false);
+            work.Add(() =>
+            {
+                try { action(); }
+                catch (Exception e) { error = e; }
+                finally
+                {
+                    foreach (Form f in new List<Form>(openForms())) f.Dispose();
+                    pending.Clear();
+                    done.Set();
+                }
+            });
+            Assert.True(done.WaitOne(30000), "the screens did not finish in time");
+            if (error != null) throw new Exception(error.Message, error);
+        }
+
+        public static void When<T>(Action<T> act) where T : Form
+        {
+            pending.Add(new KeyValuePair<Type, Action<Form>>(typeof(T), f => act((T)f)));
+        }
+
+        static IEnumerable<Form> openForms()
+        {
+            foreach (Form f in Application.OpenForms) yield return f;
+        }
+
+        static void answer()
+        {
+            if (pending.Count == 0) return;
+            foreach (Form f in new List<Form>(openForms()))
+            {
+                if (f.GetType() != pending[0].Key || !f.Visible || !f.Modal) continue;
+                Action<Form> act = pending[0].Value;
+                pending.RemoveAt(0);
+                // Posted, not run in the tick: a screen that the action opens needs the timer again.
+                f.BeginInvoke(new MethodInvoker(() => act(f)));
+                return;
+            }
+        }
+
+        public static T Get<T>(Control parent, string name) where T : Control
+        {
+            FieldInfo fi = parent.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+            return (T)fi.GetValue(parent);
+        }
+
+        public static string Text(Control parent, string name)
+        {
+            return Get<Control>(parent, name).Text;
+        }
+
+        /// <summary>
+        /// A click on the control, as the user makes it.
+        /// </summary>
+        public static void Click(Control parent, string name)
+        {
+            Control c = Get<Control>(parent, name);
+            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, new object[] { EventArgs.Empty });
+        }
+
+        /// <summary>
+        /// Types the text into the box and presses Enter.
+        /// </summary>
+        public static void Enter(Control parent, string name, string text)
+        {
+            Control c = Get<Control>(parent, name);
+            c.Text = text;
+            typeof(Control).GetMethod("OnKeyPress", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, new object[] { new KeyPressEventArgs('\r') });
+        }
+    }
+
+    /// <summary>
+    /// The PDA server stand-in on a free port of 127.0.0.1, started fresh for each test, and the
+    /// program's files beside the executable reset to a new installation pointed at it.
+    /// </summary>
+    class Server : IDisposable
+    {
+        public static readonly string Dir = Path.GetDirectoryName(typeof(FrmMain).Assembly.Location);
+        static byte[] emptyQueue;
+
+        public int Port;
+        Process process;
+        public readonly List<string> Output = new List<string>();
+
+        public Server()
+        {
+            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            Port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+
+            if (emptyQueue == null) emptyQueue = File.ReadAllBytes(Path.Combine(Dir, "doklady.sdf"));
+            File.WriteAllBytes(Path.Combine(Dir, "doklady.sdf"), emptyQueue);
+            File.Delete(Path.Combine(Dir, "static.sdf"));
+            Configuration conf = new Configuration();
+            conf.pdaServerIP = "127.0.0.1";
+            conf.pdaServerPort = Port;
+            conf.saveConf();
+        }
+
+        public Server Start()
+        {
+            ProcessStartInfo psi = new ProcessStartInfo("mono", "pdaserver.exe " + Port);
+            psi.WorkingDirectory = Dir;
+            psi.UseShellExecute = false;
+            psi.RedirectStandardOutput = true;
+            process = Process.Start(psi);
+            ManualResetEvent ready = new ManualResetEvent(false);
+            process.OutputDataReceived += (s, e) =>
+            {
+                if (e.Data == null) return;
+                lock (Output) Output.Add(e.Data);
+                if (e.Data.StartsWith("listening")) ready.Set();
+            };
+            process.BeginOutputReadLine();
+            Assert.True(ready.WaitOne(30000), "the server did not start");
+            return this;
+        }
+
+        public string Printed()
+        {
+            lock (Output) return string.Join("\n", Output);
+        }
+
+        public void Stop()
+        {
+            if (process == null) return;
+            process.Kill();
+            process.WaitForExit();
+            process = null;
+        }
+
+        public void Dispose() { Stop(); }
+
+        /// <summary>
+        /// The main menu as the program starts it, after a full sync from the server.
+        /// </summary>
+        public static FrmMain SyncedMenu()
+        {
+            FrmMain main = new FrmMain(new string[0]);
+            main.Show();
+            Ui.When<FrmOffline>(f =>
+            {
+                Ui.Click(f, "btnCommUpdateAll");
+                Ui.Click(f, "btnBack");
+            });
+            Ui.Click(main, "pnlSync");
+            return main;
+        }
+    }
+}
