@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
@@ -200,16 +201,47 @@ namespace BraraRo
 
         }
 
+        /// <summary>
+        /// Sends one request made of attribute name and value pairs; true when the server answers
+        /// OK.
+        /// </summary>
+        private bool request(params string[] attrs)
+        {
+            Dictionary<string, string> cmd = new Dictionary<string, string>();
+            for (int i = 0; i < attrs.Length; i += 2)
+                cmd.Add(attrs[i], attrs[i + 1]);
+            return pc.getState(pc.processXML(pc.convertToXml("REQUEST", cmd)));
+        }
+
+        /// <summary>
+        /// The queued document goes to the server as CREATE, one ADDITEM per line and SAVE; it
+        /// leaves the queue only when every answer is OK.
+        /// </summary>
         private bool sendSlip(string id)
         {
-            pc.oiDoklady.updSQL("DELETE FROM D WHERE id=" + id);
+            string[,] head = pc.oiDoklady.execSQL("SELECT TYPDOKLADU, FIRMID, OFFICEID FROM D WHERE ID=@p0", id);
+            if (head.GetLength(0) == 0 || !request("TASK", "CREATE", "TYPDOKLADU", head[0, 0], "FIRMID", head[0, 1], "OFFICEID", head[0, 2]))
+                return false;
 
-            
+            string[,] lines = pc.oiDoklady.execSQL("SELECT STORECARDID, QUANTITY FROM Dpol WHERE RefAg=@p0", id);
+            for (int i = 0; i < lines.GetLength(0); i++)
+            {
+                if (!request("TASK", "ADDITEM", "ID", lines[i, 0], "QUANTITY", lines[i, 1]))
+                    return false;
+            }
+            if (!request("TASK", "SAVE"))
+                return false;
+
+            pc.oiDoklady.updSQL("DELETE FROM D WHERE id=" + id);
             return true;
         }
 
         private bool sendEAN(string id)
         {
+            string[,] ean = pc.oiDoklady.execSQL("SELECT EAN FROM EAN WHERE ID=@p0", id);
+            if (ean.GetLength(0) == 0 || !request("TASK", "CHANGEEAN", "ID", id, "VALUE", ean[0, 0]))
+                return false;
+
             pc.oiDoklady.updSQL("DELETE FROM EAN WHERE id='" + (id == null ? null : id.Replace("'", "''")) + "'");
 
             return true;
