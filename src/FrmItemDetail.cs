@@ -331,7 +331,7 @@ namespace BraraRo
                     fd.Dispose();
                 }
 
-                if (!pc.getState(xd))
+                else if (!pc.getState(xd))
                 {
                     FrmDialog fd = new FrmDialog(conf, "Chyba", "Při nastavování kódu došlo k chybě.", 2);
                     fd.ShowDialog();

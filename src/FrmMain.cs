@@ -105,14 +105,13 @@ namespace BraraRo
             pc = new phCommSync(conf);
 
             // The current culture must use a comma as the decimal separator. If it does not, the
-            // dialog is shown and Application.Exit is called, but the constructor still runs to
-            // its end.
+            // dialog is shown and the process ends, as Konec ends it.
             if (double.Parse("1,2") != 1.2){
                 FrmDialog frd = new FrmDialog(conf,"Národní prostředí - chyba", "Národní prostředí musí být nastaveno České/Czech nebo Slovenské/Slovak (obvykle System / Settings / Regional settings).", 2);
                 frd.ShowDialog();
                 frd.Dispose();
 
-                Application.Exit();
+                Process.GetCurrentProcess().Kill();
             };
 
             // resize fonts

@@ -121,9 +121,8 @@ namespace BraraRo
             XmlDocument doc = pc.processXML(pc.convertToXml("REQUEST",data));
             if (doc == null) return;
             XmlNodeList xn = doc.GetElementsByTagName("PARTNER");
-            // No PARTNER element means no match; the search box turns to its current background
-            // color, which stays green after a previous success.
-            if (xn.Count == 0) itemNotFound(tbText.BackColor);
+            // No PARTNER element means no match, and the search box turns LightCoral.
+            if (xn.Count == 0) itemNotFound(Color.LightCoral);
             else if (conf.getValueInt(xn[0], "MORERESULTS") == 1)
                 getCustomerDetails(xn[0]);
             else {
@@ -153,10 +152,7 @@ namespace BraraRo
                             getCustomerDetails(xn[0]);
                         }
                     }
-                    // fch is created once in the constructor but disposed here after a multi-match
-                    // search; btnFind and button3 use the same instance afterwards.
-                    fch.Dispose();
-                
+
                 }
         }
 
@@ -166,8 +162,7 @@ namespace BraraRo
         /// <param name="xn">Node with customer data.</param>
         private void getCustomerDetails(XmlNode xn)
         {
-            // Green marks a found partner; itemNotFound colours the box coral or keeps its colour
-            // on failure.
+            // Green marks a found partner; itemNotFound colours the box coral on failure.
             tbText.BackColor = Color.LightGreen;
             customerID = conf.getValue(xn, "ID"); // id
             lbFirma.Text = conf.getValue(xn, "NAME"); // name
@@ -187,8 +182,6 @@ namespace BraraRo
         /// <param name="color">Background color of search box.</param>
         private void itemNotFound(Color color)
         {
-            // clear() leaves lbDIC unchanged, so a previously shown VAT ID stays on screen after a
-            // failed lookup.
             clear();
             tbText.BackColor = color;
             SystemSounds.Exclamation.Play();
@@ -202,6 +195,7 @@ namespace BraraRo
         private void clear()
         {
             lbIC.Text = "";
+            lbDIC.Text = "";
             lbFirma.Text = "";
             lbUlice.Text = "";
             lbObec.Text = "";
