@@ -20,6 +20,7 @@ namespace PdaServer
 
         private static int Main(string[] args)
         {
+            Console.OutputEncoding = new UTF8Encoding(false);
             int port = 3900;
             if (args.Length > 0 && (!int.TryParse(args[0], out port) || port < 1 || port > 65535))
             {
