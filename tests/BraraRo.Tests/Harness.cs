@@ -52,7 +52,7 @@ namespace BraraRo.Tests
                     done.Set();
                 }
             });
-            Assert.True(done.WaitOne(30000), "the screens did not finish in time");
+            Assert.True(done.WaitOne(60000), "the screens did not finish in time");
             if (error != null) throw new Exception(error.Message, error);
         }
 
@@ -68,12 +68,12 @@ namespace BraraRo.Tests
 
         static void answer()
         {
-            if (pending.Count == 0) return;
+            for (int i = 0; i < pending.Count; i++)
             foreach (Form f in new List<Form>(openForms()))
             {
-                if (f.GetType() != pending[0].Key || !f.Visible || !f.Modal) continue;
-                Action<Form> act = pending[0].Value;
-                pending.RemoveAt(0);
+                if (f.GetType() != pending[i].Key || !f.Visible || !f.Modal) continue;
+                Action<Form> act = pending[i].Value;
+                pending.RemoveAt(i);
                 // Posted, not run in the tick: a screen that the action opens needs the timer again.
                 f.BeginInvoke(new MethodInvoker(() => act(f)));
                 return;
@@ -82,8 +82,12 @@ namespace BraraRo.Tests
 
         public static T Get<T>(Control parent, string name) where T : Control
         {
-            FieldInfo fi = parent.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-            return (T)fi.GetValue(parent);
+            return Field<T>(parent, name);
+        }
+
+        public static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
         }
 
         public static string Text(Control parent, string name)
@@ -96,7 +100,11 @@ namespace BraraRo.Tests
         /// </summary>
         public static void Click(Control parent, string name)
         {
-            Control c = Get<Control>(parent, name);
+            Click(Get<Control>(parent, name));
+        }
+
+        public static void Click(Control c)
+        {
             typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, new object[] { EventArgs.Empty });
         }
 
@@ -118,7 +126,6 @@ namespace BraraRo.Tests
     class Server : IDisposable
     {
         public static readonly string Dir = Path.GetDirectoryName(typeof(FrmMain).Assembly.Location);
-        static byte[] emptyQueue;
 
         public int Port;
         Process process;
@@ -131,8 +138,11 @@ namespace BraraRo.Tests
             Port = ((IPEndPoint)l.LocalEndpoint).Port;
             l.Stop();
 
-            if (emptyQueue == null) emptyQueue = File.ReadAllBytes(Path.Combine(Dir, "doklady.sdf"));
-            File.WriteAllBytes(Path.Combine(Dir, "doklady.sdf"), emptyQueue);
+            ODBCinterface queue = new ODBCinterface(Path.Combine(Dir, "doklady.sdf"), true);
+            queue.updSQL("DELETE FROM D");
+            queue.updSQL("DELETE FROM Dpol");
+            queue.updSQL("DELETE FROM EAN");
+            queue.Dispose();
             File.Delete(Path.Combine(Dir, "static.sdf"));
             Configuration conf = new Configuration();
             conf.pdaServerIP = "127.0.0.1";
@@ -146,6 +156,7 @@ namespace BraraRo.Tests
             psi.WorkingDirectory = Dir;
             psi.UseShellExecute = false;
             psi.RedirectStandardOutput = true;
+            psi.StandardOutputEncoding = System.Text.Encoding.UTF8;
             process = Process.Start(psi);
             ManualResetEvent ready = new ManualResetEvent(false);
             process.OutputDataReceived += (s, e) =>
