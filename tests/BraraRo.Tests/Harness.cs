@@ -22,6 +22,8 @@ namespace BraraRo.Tests
     {
         static readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
         static readonly List<KeyValuePair<Type, Action<Form>>> pending = new List<KeyValuePair<Type, Action<Form>>>();
+        static Control marshal;
+        static Exception failure;
 
         static Ui()
         {
@@ -31,6 +33,8 @@ namespace BraraRo.Tests
                 timer.Interval = 50;
                 timer.Tick += (s, e) => answer();
                 timer.Start();
+                marshal = new Control();
+                marshal.CreateControl();
                 foreach (Action a in work.GetConsumingEnumerable()) a();
             });
             t.IsBackground = true;
@@ -39,12 +43,12 @@ namespace BraraRo.Tests
 
         public static void Run(Action action)
         {
-            Exception error = null;
             ManualResetEvent done = new ManualResetEvent(false);
+            failure = null;
             work.Add(() =>
             {
                 try { action(); }
-                catch (Exception e) { error = e; }
+                catch (Exception e) { failure = failure ?? e; }
                 finally
                 {
                     foreach (Form f in new List<Form>(openForms())) f.Dispose();
@@ -52,8 +56,19 @@ namespace BraraRo.Tests
                     done.Set();
                 }
             });
-            Assert.True(done.WaitOne(60000), "the screens did not finish in time");
-            if (error != null) throw new Exception(error.Message, error);
+            if (!done.WaitOne(60000))
+            {
+                // A screen nobody answers: close them all so that the next test has the thread.
+                failure = new TimeoutException("the screens did not finish in time");
+                marshal.BeginInvoke(new MethodInvoker(closeAll));
+                done.WaitOne(10000);
+            }
+            if (failure != null) throw new Exception(failure.Message, failure);
+        }
+
+        static void closeAll()
+        {
+            foreach (Form f in new List<Form>(openForms())) f.Close();
         }
 
         public static void When<T>(Action<T> act) where T : Form
@@ -75,7 +90,15 @@ namespace BraraRo.Tests
                 Action<Form> act = pending[i].Value;
                 pending.RemoveAt(i);
                 // Posted, not run in the tick: a screen that the action opens needs the timer again.
-                f.BeginInvoke(new MethodInvoker(() => act(f)));
+                f.BeginInvoke(new MethodInvoker(() =>
+                {
+                    try { act(f); }
+                    catch (Exception e)
+                    {
+                        failure = failure ?? e;
+                        closeAll();
+                    }
+                }));
                 return;
             }
         }
