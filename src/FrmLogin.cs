@@ -134,7 +134,6 @@ namespace BraraRo
             // btnChange
             // 
             this.btnChange.BackColor = Color.Navy;
-            this.btnChange.DialogResult = DialogResult.Yes;
             this.btnChange.Font = new Font("Tahoma", 10F, FontStyle.Bold);
             this.btnChange.ForeColor = Color.White;
             this.btnChange.Location = new Point(2, 145);
@@ -147,7 +146,6 @@ namespace BraraRo
             // btnLogin
             // 
             this.btnLogin.BackColor = Color.LightGreen;
-            this.btnLogin.DialogResult = DialogResult.Yes;
             this.btnLogin.Font = new Font("Tahoma", 10F, FontStyle.Bold);
             this.btnLogin.ForeColor = Color.Black;
             this.btnLogin.Location = new Point(119, 145);
