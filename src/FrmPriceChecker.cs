@@ -103,18 +103,9 @@ namespace BraraRo
                 }
             }
             string code = tbCode.Text;
-            Dictionary<String, String> data = new Dictionary<string, string>();
-            data.Add("TASK", "ASKITEM");
-            data.Add("LOOKUP", code);
-            XmlDocument res = pc.processXML(pc.convertToXml("REQUEST", data));
-            if (res == null) {
-                itemNotFound();
-                return;
-            }
-            XmlNodeList xn = res.GetElementsByTagName("ITEM");
-            if (xn.Count == 0) {
-                itemNotFound();
-            } else if (xn.Count == 1) {
+            XmlNodeList xn = askItem("LOOKUP", code);
+            if (xn == null) return;
+            if (xn.Count == 1) {
                 showItem(xn[0]);
             } else {
                 // Several cards: the list is filtered on the field they all share, otherwise on
@@ -151,20 +142,24 @@ namespace BraraRo
         /// </summary>
         private void askItemID(string id)
         {
+            XmlNodeList xn = askItem("ID", id);
+            if (xn != null) showItem(xn[0]);
+        }
+
+        /// <summary>
+        /// Asks the server for store cards by LOOKUP or ID; no answer or no ITEM marks the code box
+        /// and gives null.
+        /// </summary>
+        private XmlNodeList askItem(string key, string value)
+        {
             Dictionary<String, String> data = new Dictionary<string, string>();
             data.Add("TASK", "ASKITEM");
-            data.Add("ID", id);
+            data.Add(key, value);
             XmlDocument res = pc.processXML(pc.convertToXml("REQUEST", data));
-            if (res == null) {
-                itemNotFound();
-                return;
-            }
-            XmlNodeList xn = res.GetElementsByTagName("ITEM");
-            if (xn.Count == 0) {
-                itemNotFound();
-                return;
-            }
-            showItem(xn[0]);
+            XmlNodeList xn = res == null ? null : res.GetElementsByTagName("ITEM");
+            if (xn != null && xn.Count > 0) return xn;
+            itemNotFound();
+            return null;
         }
 
         /// <summary>
