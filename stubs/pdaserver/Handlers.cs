@@ -1,6 +1,6 @@
 // Stand-in for the PDA server (the separate program of this system that sits in front of the
 // company's ERP database), written for running and testing the BraraRo client here.
-// One method per request of /work/shared/PROTOCOL.md; every answer is computed from the data.
+// One method per request of the protocol (PROTOCOL.md); every answer is computed from the data.
 // A method returns null for <RESPONSE STATE="ERROR"/>.
 
 using System;
