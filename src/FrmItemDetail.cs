@@ -228,7 +228,8 @@ namespace BraraRo
             // already "1". The call still refreshes qty and the colour for the new max.
             tbNumber_TextChanged(tbNumber, null);
             tbNumber.SelectAll();
-            tbNumber.Focus();
+            // The card is hidden here, so Focus does nothing: it gets the focus when it shows.
+            this.ActiveControl = tbNumber;
             this.Refresh();
         }
 

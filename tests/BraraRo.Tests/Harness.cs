@@ -58,8 +58,9 @@ namespace BraraRo.Tests
             });
             if (!done.WaitOne(60000))
             {
-                // A screen nobody answers: close them all so that the next test has the thread.
-                failure = new TimeoutException("the screens did not finish in time");
+                // A screen nobody answers, often after a failed check: close them all so that the next
+                // test has the thread.
+                failure = failure ?? new TimeoutException("the screens did not finish in time");
                 marshal.BeginInvoke(new MethodInvoker(closeAll));
                 done.WaitOne(10000);
             }

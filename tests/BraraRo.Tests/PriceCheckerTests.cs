@@ -19,6 +19,10 @@ namespace BraraRo.Tests
                 card["code"] = Ui.Text(d, "lbCode");
                 card["ean"] = Ui.Text(d, "llEAN");
                 card["stock"] = Ui.Text(d, "llStock");
+                // Each time the card shows, the digits typed next go into the quantity box.
+                TextBox number = Ui.Get<TextBox>(d, "tbNumber");
+                Assert.Same(number, d.ActiveControl);
+                Assert.Equal(number.Text, number.SelectedText);
                 if (quantity == null)
                 {
                     Ui.Click(d, "btnStornoInsert");
