@@ -194,6 +194,7 @@ namespace BraraRo
         /// </summary>
         private void clear()
         {
+            customerID = "";
             lbIC.Text = "";
             lbDIC.Text = "";
             lbFirma.Text = "";

@@ -21,6 +21,11 @@ namespace BraraRo.Tests
                         Assert.Equal("", Ui.Text(h, "lbDIC"));
                         Assert.Equal("", Ui.Text(h, "lbFirma"));
                         Assert.Equal(Color.LightCoral, Ui.Get<TextBox>(h, "tbText").BackColor);
+                        // The earlier partner is gone, so Next asks before a document without one.
+                        string asked = null;
+                        Ui.When<FrmDialog>(d => { asked = Ui.Text(d, "lbCaption"); Ui.Click(d, "btnNo"); });
+                        Ui.Click(h, "btnNext");
+                        Assert.Equal("Není vybrán partner", asked);
                         Ui.Click(h, "button3");
                     });
                     Ui.Click(main, "pnlPrijem");
