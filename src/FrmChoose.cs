@@ -237,7 +237,7 @@ namespace BraraRo
             lbLimit.Visible = xnl.Count >= conf.maxSearchedItems;
             if (xnl.Count == 0)
             {
-                pnlList.Controls.Clear();
+                clearList();
                 trbList.Visible = false;
                 tbSearch.BackColor = Color.LightCoral;
                 tbSearch.SelectAll();
@@ -343,7 +343,7 @@ namespace BraraRo
         private void showList(int startPosition)
         {
             pnlList.SuspendLayout();
-            pnlList.Controls.Clear();
+            clearList();
             int iCounter = 0;
             Panel pLine;
             foreach (XmlNode xn in xnl)
@@ -364,6 +364,20 @@ namespace BraraRo
             pnlList.ResumeLayout();
             tbSearch.SelectAll();
             tbSearch.Focus();
+        }
+
+        /// <summary>
+        /// Empties the list and releases its rows, with their labels and the labels' fonts.
+        /// </summary>
+        private void clearList()
+        {
+            while (pnlList.Controls.Count > 0)
+            {
+                Control row = pnlList.Controls[0];
+                pnlList.Controls.Remove(row);
+                foreach (Control c in row.Controls) c.Font.Dispose();
+                row.Dispose();
+            }
         }
 
         private void btnBack_Click_1(object sender, EventArgs e)

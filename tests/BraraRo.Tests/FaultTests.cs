@@ -46,6 +46,10 @@ namespace BraraRo.Tests
                         {
                             Panel list = Ui.Get<Panel>(c, "pnlList");
                             rows = list.Controls.Count;
+                            // A new search releases the rows it replaces.
+                            Control first = list.Controls[0];
+                            Ui.Enter(c, "tbSearch", "Beta");
+                            Assert.True(first.IsDisposed);
                             Ui.Click(list.Controls[list.Controls.Count - 1].Controls[0]);
                         });
                         Ui.Enter(h, "tbText", "Beta obchod a.s.");
