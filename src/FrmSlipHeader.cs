@@ -242,7 +242,10 @@ namespace BraraRo
                 pc.Dispose();
                 // The header screen closes only when item entry ends with OK; any other result
                 // returns here with the same partner still chosen.
-                if (dr == DialogResult.OK) Close();
+                if (dr == DialogResult.OK) {
+                    fch.Dispose();
+                    Close();
+                }
             }
         }
 
