@@ -341,6 +341,7 @@ namespace BraraRo
                 else
                 {
                     llEAN.Text = desc.newEAN;
+                    llEAN.Tag = desc.newEAN;
                 }
             }
             desc.Dispose();
