@@ -51,8 +51,8 @@ namespace BraraRo
 
 
         /// <summary>
-        /// A previous valid reading is carried over, except netto, the prices, priceSpec and note,
-        /// which restart at their defaults.
+        /// A previous valid reading is carried over, except the prices, priceSpec and note, which
+        /// restart at their defaults.
         /// </summary>
         public info128(info128 info, string seq)
         {
@@ -62,6 +62,7 @@ namespace BraraRo
                 GTINcontained = info.GTINcontained;
                 SSCC = info.SSCC;
                 count = info.count;
+                netto = info.netto;
                 batch = info.batch;
                 serial = info.serial;
                 expiration = info.expiration;
@@ -81,6 +82,7 @@ namespace BraraRo
                 return;
             }
 
+            int carried = cntInfo;
                 try
             {         
                     // Each part begins with an AI. For example, "(01)...(10)AB" splits into
@@ -100,9 +102,9 @@ namespace BraraRo
                         }
                     }
                     
-                    // Recognizing no element counts as invalid. Any Substring or Parse exception
-                    // also ends here, and fields set before the exception stay set.
-                    if (cntInfo == 0)
+                    // Recognizing no element in seq counts as invalid. Any Substring or Parse
+                    // exception also ends here, and fields set before the exception stay set.
+                    if (cntInfo == carried)
                         throw (new Exception());
                 }
             catch
