@@ -176,7 +176,7 @@ namespace BraraRo
             {
                 foreach (string k in values)
                 {
-                    cond += " SKz." + key + "=" + idStr(k) + " AND ";
+                    if (k != "") cond += " SKz." + key + "=" + idStr(k) + " AND ";
                 }
             }
             else if (exact)
@@ -190,8 +190,8 @@ namespace BraraRo
             {
                 foreach (string k in values)
                 {
-                    // Empty words from repeated spaces are skipped in the LIKE branch only; in the
-                    // exact branch they become = '' conditions.
+                    // Empty words from repeated spaces are skipped in the ID and LIKE branches; in
+                    // the exact branch they become = '' conditions.
                     if (k != "") cond += " SKz." + key + " like '%" + escapeStr(k) + "%' AND ";
                 }
             }
@@ -244,7 +244,7 @@ namespace BraraRo
         }
         internal static string getTypVedlejsiCeny(int customerID)
         {
-            string sql = "select skceny.reltpceny from skceny, ad where ad.cenyids=skceny.ids and ad.id=" + customerID;
+            string sql = "select skceny.reltpceny from skceny, ad where ad.cenyids=skceny.id and ad.id=" + customerID;
             return sql;
         }
         internal static string getINDPrice(int customerID, int itemID)
