@@ -249,9 +249,11 @@ namespace BraraRo
               confFile = confFile.Replace(".exe", ".conf").Replace(".EXE",".conf").Replace("file://","").Replace("/","\\");
                 
                 XmlSerializer xs = new XmlSerializer(typeof(Configuration));
-                FileStream fs = new FileStream(confFile, FileMode.Create);
-                xs.Serialize(fs, this);
-                fs.Close();
+                using (FileStream fs = new FileStream(confFile, FileMode.Create))
+                {
+                    xs.Serialize(fs, this);
+                    fs.Close();
+                }
             }
             catch (Exception)
             {
@@ -366,7 +368,7 @@ namespace BraraRo
             }
             if (number == 0)
             {
-                if (decComp)
+                if (decComp && numDec > 0)
                 {
                     return "0," + comp;
                 }

@@ -51,13 +51,14 @@ namespace BraraRo
 
                 if (System.IO.File.Exists(path))
                 {
-                    fs = new System.IO.FileStream(path, System.IO.FileMode.Open);
+                    using (fs = new System.IO.FileStream(path, System.IO.FileMode.Open))
+                    {
+                        // If the file is missing or unreadable, the defaults from the new
+                        // Configuration() above are kept, because the catch swallows every failure.
+                        conf = (Configuration)ser.Deserialize(fs);
 
-                    // If the file is missing or unreadable, the defaults from the new
-                    // Configuration() above are kept, because the catch swallows every failure.
-                    conf = (Configuration)ser.Deserialize(fs);
-
-                    fs.Close();
+                        fs.Close();
+                    }
 
                 }
                 else
