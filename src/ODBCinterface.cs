@@ -87,16 +87,16 @@ namespace BraraRo
             if (ver.Length>0)
             {
                 int verze = int.Parse(ver[0,0]);
-                // Only the target version is written; the stored version passed in is not compared
-                // with it.
-                upgradeDB(verze, dokladyVerze);
+                // Only an older stored version is raised to the target; a newer one is kept.
+                if (verze < dokladyVerze) upgradeDB(verze, dokladyVerze);
             }
         }
         private void upgradeDB (int ver, int now)
         {
             try
             {
-                updSQL("update skonfig set verze="+now);
+                // updSQL returns 0 on failure instead of throwing; the one skonfig row must change.
+                if (updSQL("update skonfig set verze="+now) == 0) throw new Exception();
             }
             catch (Exception) 
             {
