@@ -69,7 +69,7 @@ namespace BraraRo
             this.btnBack.Size = new System.Drawing.Size(63, 30);
             this.btnBack.TabIndex = 19;
             this.btnBack.Text = "< Zpět";
-            this.btnBack.Click += new System.EventHandler(this.btnBack_Click_1);
+            this.btnBack.Click += new System.EventHandler(this.btnBack_Click);
             // 
             // btnKeyb
             // 
@@ -81,7 +81,7 @@ namespace BraraRo
             this.btnKeyb.Size = new System.Drawing.Size(35, 30);
             this.btnKeyb.TabIndex = 37;
             this.btnKeyb.Text = "KB";
-            this.btnKeyb.Click += new System.EventHandler(this.btnKeyb_Click_1);
+            this.btnKeyb.Click += new System.EventHandler(this.btnKeyb_Click);
             // 
             // label4
             // 
@@ -138,7 +138,7 @@ namespace BraraRo
             this.trbList.Size = new System.Drawing.Size(25, 210);
             this.trbList.TabIndex = 39;
             this.trbList.TickStyle = System.Windows.Forms.TickStyle.None;
-            this.trbList.ValueChanged += new System.EventHandler(this.tbList_ValueChanged);
+            this.trbList.ValueChanged += new System.EventHandler(this.trbList_ValueChanged);
             // 
             // lbLimit
             // 
@@ -380,12 +380,12 @@ namespace BraraRo
             }
         }
 
-        private void btnBack_Click_1(object sender, EventArgs e)
+        private void btnBack_Click(object sender, EventArgs e)
         {
             DialogResult = DialogResult.Cancel;
         }
 
-        private void btnKeyb_Click_1(object sender, EventArgs e)
+        private void btnKeyb_Click(object sender, EventArgs e)
         {
             conf.showKeyb();
             tbSearch.Focus();
@@ -396,7 +396,7 @@ namespace BraraRo
             if (e.KeyChar == '\r') search(tbSearch.Text, false);
         }
 
-        private void tbList_ValueChanged(object sender, EventArgs e)
+        private void trbList_ValueChanged(object sender, EventArgs e)
         {
             showList(trbList.Maximum - trbList.Value);
             tbSearch.SelectAll();

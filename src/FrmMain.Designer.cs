@@ -84,7 +84,7 @@ namespace BraraRo
             this.llSklad.TabIndex = 60;
             this.llSklad.TabStop = false;
             this.llSklad.TextAlign = System.Drawing.ContentAlignment.TopRight;
-            this.llSklad.Click += new System.EventHandler(this.lbSklad_Click);
+            this.llSklad.Click += new System.EventHandler(this.llSklad_Click);
             // 
             // llUser
             // 
@@ -94,7 +94,7 @@ namespace BraraRo
             this.llUser.Size = new System.Drawing.Size(185, 16);
             this.llUser.TabIndex = 66;
             this.llUser.TabStop = false;
-            this.llUser.Click += new System.EventHandler(this.lbUser_Click);
+            this.llUser.Click += new System.EventHandler(this.llUser_Click);
             // 
             // panel1
             // 
@@ -298,7 +298,7 @@ namespace BraraRo
             this.Name = "FrmMain";
             this.Text = "BraraRo";
             this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
-            this.Load += new System.EventHandler(this.Form1_Load);
+            this.Load += new System.EventHandler(this.FrmMain_Load);
             this.pnlKontrola.ResumeLayout(false);
             this.pnlVydej.ResumeLayout(false);
             this.pnlPrijem.ResumeLayout(false);

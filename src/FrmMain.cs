@@ -129,7 +129,7 @@ namespace BraraRo
 
         #region Form Events Handling
 
-        private void Form1_Load(object sender, EventArgs e)
+        private void FrmMain_Load(object sender, EventArgs e)
         {
             Location = conf.corner;
             Visible = true;
@@ -280,7 +280,7 @@ namespace BraraRo
                 frd.Dispose();
         }
 
-        private void lbSklad_Click(object sender, EventArgs e)
+        private void llSklad_Click(object sender, EventArgs e)
         {
             FrmSklad frs = new FrmSklad(conf, pc);
 
@@ -304,7 +304,7 @@ namespace BraraRo
             fo.Dispose();
         }
 
-        private void lbUser_Click(object sender, EventArgs e)
+        private void llUser_Click(object sender, EventArgs e)
         {
             if (conf.selectedUser != "")
             { 
@@ -400,7 +400,7 @@ namespace BraraRo
         {
             
             // After sync the databases may have changed, so settings are reloaded and the panels,
-            // user and warehouse are refreshed as in Form1_Load.
+            // user and warehouse are refreshed as in FrmMain_Load.
             FrmOffline fo = new FrmOffline(conf, pc, isUpdate);
             fo.ShowDialog();
             fo.Dispose();

@@ -102,7 +102,7 @@ namespace BraraRo
             this.MinimizeBox = false;
             this.Name = "FrmNewEAN";
             this.TopMost = true;
-            this.Load += new System.EventHandler(this.FrmLogin_Load);
+            this.Load += new System.EventHandler(this.FrmNewEAN_Load);
             this.ResumeLayout(false);
 
         }
@@ -134,7 +134,7 @@ namespace BraraRo
             this.DialogResult = DialogResult.Cancel;
         }
 
-        private void FrmLogin_Load(object sender, EventArgs e)
+        private void FrmNewEAN_Load(object sender, EventArgs e)
         {
             this.Location = new Point((int)(3 * conf.ratio.Width) + conf.corner.X, (int)(50 * conf.ratio.Height) + conf.corner.Y);
             

@@ -67,7 +67,7 @@ namespace BraraRo
             DialogResult = DialogResult.Cancel;
         }
 
-        private void FrmLogin_Load(object sender, EventArgs e)
+        private void FrmSklad_Load(object sender, EventArgs e)
         {
             Location = new Point((int)(3 * conf.ratio.Width) + conf.corner.X, (int)(50 * conf.ratio.Height) + conf.corner.Y);
         }
@@ -175,7 +175,7 @@ namespace BraraRo
             this.MinimizeBox = false;
             this.Name = "FrmSklad";
             this.TopMost = true;
-            this.Load += new System.EventHandler(this.FrmLogin_Load);
+            this.Load += new System.EventHandler(this.FrmSklad_Load);
             this.ResumeLayout(false);
 
         }

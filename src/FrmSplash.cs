@@ -23,7 +23,7 @@ namespace BraraRo
 		conf.resizeFonts(this);
 		}
 
-		private void FrmDialog_Load(object sender, System.EventArgs e)
+		private void FrmSplash_Load(object sender, System.EventArgs e)
 		{
 		// Position is scaled by conf.ratio and shifted by conf.corner; the y offset 50 becomes 100
 		// at a ratio of 2.
@@ -102,7 +102,7 @@ namespace BraraRo
 				this.MinimizeBox = false;
 				this.Name = "FrmSplash";
 				this.TopMost = true;
-				this.Load += new System.EventHandler(this.FrmDialog_Load);
+				this.Load += new System.EventHandler(this.FrmSplash_Load);
 				this.ResumeLayout(false);
 
 			}
