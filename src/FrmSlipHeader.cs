@@ -65,7 +65,7 @@ namespace BraraRo
          /// </summary>
          /// <param name="sender">Sender.</param>
          /// <param name="e">Arguments.</param>
-        private void button3_Click(object sender, EventArgs e)
+        private void btnBack_Click(object sender, EventArgs e)
         {
             // fch is disposed before closing because the form's own Dispose does not release it.
             fch.Dispose();
@@ -236,10 +236,9 @@ namespace BraraRo
             // Item entry opens only when the server confirms creation; on failure the clerk stays
             // on this screen.
             if (pc.getState(doc)) {
-                // This local pc hides the connector field, so the connector is passed as this.pc.
-                FrmPriceChecker pc = new FrmPriceChecker(conf, this.pc, dokladType);
-                DialogResult dr = pc.ShowDialog();
-                pc.Dispose();
+                FrmPriceChecker frm = new FrmPriceChecker(conf, pc, dokladType);
+                DialogResult dr = frm.ShowDialog();
+                frm.Dispose();
                 // The header screen closes only when item entry ends with OK; any other result
                 // returns here with the same partner still chosen.
                 if (dr == DialogResult.OK) {
@@ -333,7 +332,7 @@ namespace BraraRo
             this.lbObec = new System.Windows.Forms.Label();
             this.lbCaptCity = new System.Windows.Forms.Label();
             this.btnNext = new System.Windows.Forms.Button();
-            this.button3 = new System.Windows.Forms.Button();
+            this.btnBack = new System.Windows.Forms.Button();
             this.btnKeyb = new System.Windows.Forms.Button();
             this.btnFind = new System.Windows.Forms.Button();
             this.lbCaption = new System.Windows.Forms.Label();
@@ -417,16 +416,16 @@ namespace BraraRo
             this.btnNext.Text = "Další >";
             this.btnNext.Click += new System.EventHandler(this.btnNext_Click);
             // 
-            // button3
+            // btnBack
             // 
-            this.button3.BackColor = System.Drawing.Color.LightCoral;
-            this.button3.Font = new System.Drawing.Font("Tahoma", 10F, System.Drawing.FontStyle.Bold);
-            this.button3.Location = new System.Drawing.Point(3, 261);
-            this.button3.Name = "button3";
-            this.button3.Size = new System.Drawing.Size(63, 30);
-            this.button3.TabIndex = 24;
-            this.button3.Text = "< Zpět";
-            this.button3.Click += new System.EventHandler(this.button3_Click);
+            this.btnBack.BackColor = System.Drawing.Color.LightCoral;
+            this.btnBack.Font = new System.Drawing.Font("Tahoma", 10F, System.Drawing.FontStyle.Bold);
+            this.btnBack.Location = new System.Drawing.Point(3, 261);
+            this.btnBack.Name = "btnBack";
+            this.btnBack.Size = new System.Drawing.Size(63, 30);
+            this.btnBack.TabIndex = 24;
+            this.btnBack.Text = "< Zpět";
+            this.btnBack.Click += new System.EventHandler(this.btnBack_Click);
             // 
             // btnKeyb
             // 
@@ -526,7 +525,7 @@ namespace BraraRo
             this.Controls.Add(this.lbUlice);
             this.Controls.Add(this.btnKeyb);
             this.Controls.Add(this.lbCaptCity);
-            this.Controls.Add(this.button3);
+            this.Controls.Add(this.btnBack);
             this.Controls.Add(this.lbObec);
             this.Controls.Add(this.btnNext);
             this.Controls.Add(this.tbText);
@@ -547,7 +546,7 @@ namespace BraraRo
         private System.Windows.Forms.Label lbObec;
         private System.Windows.Forms.Label lbCaptCity;
         private System.Windows.Forms.Button btnNext;
-        private System.Windows.Forms.Button button3;
+        private System.Windows.Forms.Button btnBack;
         private System.Windows.Forms.Button btnKeyb;
         private System.Windows.Forms.Button btnFind;
         private System.Windows.Forms.Label lbCaption;

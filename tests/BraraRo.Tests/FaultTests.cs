@@ -26,7 +26,7 @@ namespace BraraRo.Tests
                         Ui.When<FrmDialog>(d => { asked = Ui.Text(d, "lbCaption"); Ui.Click(d, "btnNo"); });
                         Ui.Click(h, "btnNext");
                         Assert.Equal("Není vybrán partner", asked);
-                        Ui.Click(h, "button3");
+                        Ui.Click(h, "btnBack");
                     });
                     Ui.Click(main, "pnlPrijem");
                 });
@@ -57,7 +57,7 @@ namespace BraraRo.Tests
 
                         Ui.When<FrmChoose>(c => Ui.Click(c, "btnBack"));
                         Ui.Click(h, "btnFind");
-                        Ui.Click(h, "button3");
+                        Ui.Click(h, "btnBack");
                     });
                     Ui.Click(main, "pnlPrijem");
                     Assert.Equal(2, rows);
