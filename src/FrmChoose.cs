@@ -75,7 +75,7 @@ namespace BraraRo
             // 
             this.btnKeyb.BackColor = System.Drawing.Color.Black;
             this.btnKeyb.Font = new System.Drawing.Font("Tahoma", 10F, System.Drawing.FontStyle.Bold);
-            this.btnKeyb.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(224)))), ((int)(((byte)(224)))), ((int)(((byte)(224)))));
+            this.btnKeyb.ForeColor = System.Drawing.Color.FromArgb(224, 224, 224);
             this.btnKeyb.Location = new System.Drawing.Point(202, 261);
             this.btnKeyb.Name = "btnKeyb";
             this.btnKeyb.Size = new System.Drawing.Size(35, 30);

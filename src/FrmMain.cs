@@ -11,7 +11,6 @@ using ICSharpCode.SharpZipLib.Zip;
 using ICSharpCode.SharpZipLib.Checksum;
 using System.Diagnostics;
 using Microsoft.WindowsCE.Forms;
-using System.Data.Common;
 
 namespace BraraRo
 {
@@ -90,7 +89,7 @@ namespace BraraRo
             conf.corner = new Point((int)((System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width - 240f * conf.ratio.Width) / 2), (int)((System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height - 320f * conf.ratio.Height) / 2));
 
             // PC run
-            conf.runOnPC = ((object)System.Environment.OSVersion).ToString().Contains("NT"); //backwards-compatibility .NET 1.0.3704
+            conf.runOnPC = System.Environment.OSVersion.ToString().Contains("NT");
             // Fonts follow the ratio only on a desktop or on screens taller than 640 pixels;
             // otherwise fontRatio keeps whatever the configuration set.
             conf.alterScale = !conf.runOnPC && System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height > 640;
@@ -218,7 +217,7 @@ namespace BraraRo
 
             lbVersion.Text = conf.version;
 
-            return (((DbConnection)pc.oiDoklady.oleCon).State == System.Data.ConnectionState.Open && ((DbConnection)pc.oiStatic.oleCon).State == System.Data.ConnectionState.Open);
+            return (pc.oiDoklady.oleCon.State == System.Data.ConnectionState.Open && pc.oiStatic.oleCon.State == System.Data.ConnectionState.Open);
         }
 
         private void updateUser()

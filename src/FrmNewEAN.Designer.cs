@@ -142,7 +142,7 @@ namespace BraraRo
 
         private void tbNewValue_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (e.KeyChar == (char)13)
+            if (e.KeyChar == '\r')
             {
                 if (!conf.disableEAN128)
                 {

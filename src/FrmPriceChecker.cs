@@ -89,7 +89,7 @@ namespace BraraRo
         /// </summary>
         private void tbCode_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (e.KeyChar != (char)13) return;
+            if (e.KeyChar != '\r') return;
             e.Handled = true;
             if (tbCode.Text == "") return;
             // GS1-128: the GTIN inside is looked up instead of the whole code.

@@ -96,9 +96,9 @@ namespace BraraRo
         /// <param name="e">Arguments.</param>
         private void tbText_KeyPress(object sender, KeyPressEventArgs e)
         {
-            // Enter (char 13) starts the lookup; marking it handled keeps the key from reaching
+            // Enter starts the lookup; marking it handled keeps the key from reaching
             // the text box.
-            if (e.KeyChar == (char)13) {
+            if (e.KeyChar == '\r') {
                 e.Handled = true;
                 // An empty box sends no request.
                 if (tbText.Text == "") return;
