@@ -46,7 +46,7 @@ namespace BraraRo
         //Pozice frmShop
         internal const int X = 20, Y = 20;
 
-        internal SimplerAES sas;
+        internal SimplerAES aes;
         internal bool alterScale = false; public bool autoMark = false;
         //Odkaz na standardní klaveturu
         internal InputPanel ip;
@@ -77,7 +77,7 @@ namespace BraraRo
 
         public Configuration()
         {
-            sas = new SimplerAES();
+            aes = new SimplerAES();
             names.Clear();
             names.Add(-1, "Kontrola zásob");
             names.Add(1, "Příjem");
@@ -477,9 +477,9 @@ namespace BraraRo
         //Jestli se retezec vyskytuje v rete,zci oddelenem carkami
         public bool isIN(string key, string list)
         {
-            string[] tocke = list.Split(',');
+            string[] tokens = list.Split(',');
 
-            foreach (string token in tocke)
+            foreach (string token in tokens)
             {
                 if (key == token)
                 {
@@ -495,9 +495,9 @@ namespace BraraRo
         //Jestli se retezec vyskytuje v rete,zci oddelenem carkami
         public bool isIN(int key, string list)
         {
-            string[] tocke = list.Split(',');
+            string[] tokens = list.Split(',');
 
-            foreach (string token in tocke)
+            foreach (string token in tokens)
             {
                 if (key.ToString() == token)
                 {

@@ -43,28 +43,28 @@ namespace BraraRo
         /// New items go to the top of the list. When grouping is on, an item equal to an existing
         /// one adds its quantity to that one instead. The return value is always -1.
         /// </summary>
-        internal int addItem(DATitem DATitem)
+        internal int addItem(DATitem item)
         {
             // Details are read before the duplicate check, even for an item that will only be
             // merged.
-            DATitem.info = getItemInfo(DATitem.id);
+            item.info = getItemInfo(item.id);
             if (!group)
             {
-                items.Insert(0, DATitem);
+                items.Insert(0, item);
             }
             else
             {
                 bool found = false;
                 for (int i = 0; i < items.Count; i++)
                 {
-                    if (DATitem.Equals(items[i]))
+                    if (item.Equals(items[i]))
                     {
-                        items[i].quantity += DATitem.quantity;
+                        items[i].quantity += item.quantity;
                         found = true;
                         break;
                     }
                 }
-                if (!found) items.Insert(0, DATitem);
+                if (!found) items.Insert(0, item);
             }
             return -1;
         }

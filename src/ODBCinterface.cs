@@ -197,8 +197,7 @@ namespace BraraRo
             {
                 oleDR = oleComm.ExecuteReader();
                 List<string[]> list = new List<string[]>();
-                int cols = 0;
-                cols = oleDR.FieldCount;
+                int cols = oleDR.FieldCount;
                 object o = "";
                 while (oleDR.Read())
                 {
@@ -222,15 +221,15 @@ namespace BraraRo
                 oleDR.Close();
                 // Copies the rows into a rectangular array of rows × columns; with no rows the
                 // array is 0 × FieldCount.
-                string[,] bud = new System.String[list.Count, cols];
+                string[,] result = new System.String[list.Count, cols];
                 for (int i = 0; i < list.Count; i++)
                 {
                     for (int j = 0; j < cols; j++)
                     {
-                        bud[i, j] = list[i][j];
+                        result[i, j] = list[i][j];
                     }
                 }
-                return bud;
+                return result;
             }
             catch (Exception)
             {
@@ -298,17 +297,17 @@ namespace BraraRo
             int ret = 0;
             for (int i = 0; i < data.GetLength(0); i++)
             {
-                string vlues = "";
+                string values = "";
                 for (int j = 0; j < data.GetLength(1); j++)
                 {
                     // Every value is quoted, and single quotes are doubled; a null cell becomes an
                     // empty string.
-                    vlues += "'" + ("" + data[i, j]).Replace("'", "''") + "',";
+                    values += "'" + ("" + data[i, j]).Replace("'", "''") + "',";
                 }
-                vlues = vlues.TrimEnd(',');
+                values = values.TrimEnd(',');
                 // The return value counts only rows whose insert succeeded; failed rows are
                 // skipped without any notice.
-                ret += updSQL("INSERT INTO " + tableName + " VALUES (" + vlues + ")");
+                ret += updSQL("INSERT INTO " + tableName + " VALUES (" + values + ")");
             }
             return ret;
         }
