@@ -314,14 +314,14 @@ namespace BraraRo
 
         private void llEAN_Click(object sender, EventArgs e)
         {
-            FrmNewEAN desc = new FrmNewEAN(conf, llEAN.Tag.ToString());
-            if (desc.ShowDialog() == DialogResult.OK)
+            FrmNewEAN fne = new FrmNewEAN(conf, llEAN.Tag.ToString());
+            if (fne.ShowDialog() == DialogResult.OK)
             {
 
                 Dictionary<string, string> d = new Dictionary<string, string>();
                 d.Add("TASK", "CHANGEEAN");
                 d.Add("ID", itemID);
-                d.Add("VALUE", desc.newEAN);
+                d.Add("VALUE", fne.newEAN);
 
                 XmlDocument xd = pc.processXML(pc.convertToXml("REQUEST", d));
 
@@ -340,11 +340,11 @@ namespace BraraRo
                 }
                 else
                 {
-                    llEAN.Text = desc.newEAN;
-                    llEAN.Tag = desc.newEAN;
+                    llEAN.Text = fne.newEAN;
+                    llEAN.Tag = fne.newEAN;
                 }
             }
-            desc.Dispose();
+            fne.Dispose();
             tbNumber.SelectAll();
             tbNumber.Focus();
         }

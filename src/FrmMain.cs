@@ -281,12 +281,12 @@ namespace BraraRo
 
         private void llSklad_Click(object sender, EventArgs e)
         {
-            FrmSklad frs = new FrmSklad(conf, pc);
+            FrmSklad frm = new FrmSklad(conf, pc);
 
-            if (frs.ShowDialog() == DialogResult.OK)
+            if (frm.ShowDialog() == DialogResult.OK)
                 updateSklad();
 
-            frs.Dispose();
+            frm.Dispose();
         }
 
         private void label1_Click(object sender, EventArgs e)
@@ -352,9 +352,9 @@ namespace BraraRo
 
         private void btnSettings_Click(object sender, EventArgs e)
         {
-            FrmSettings frs = new FrmSettings(conf, pc);
-            frs.ShowDialog();
-            frs.Dispose();
+            FrmSettings frm = new FrmSettings(conf, pc);
+            frm.ShowDialog();
+            frm.Dispose();
         }
 
         #endregion events
