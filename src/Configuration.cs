@@ -252,7 +252,6 @@ namespace BraraRo
                 using (FileStream fs = new FileStream(confFile, FileMode.Create))
                 {
                     xs.Serialize(fs, this);
-                    fs.Close();
                 }
             }
             catch (Exception)

@@ -55,8 +55,6 @@ namespace BraraRo
                         // If the file is missing or unreadable, the defaults from the new
                         // Configuration() above are kept, because the catch swallows every failure.
                         conf = (Configuration)ser.Deserialize(fs);
-
-                        fs.Close();
                     }
 
                 }
